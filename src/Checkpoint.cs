@@ -14,6 +14,9 @@ public class Checkpoint : MonoBehaviour
 	// Use this for initialization
 	public virtual void  Start ()
 	{
+		// The statics outlive a level load, so each new level starts with no checkpoint reached.
+		checkPoint = 0;
+		checkPointObject = null;
 	}
 	
 	// Update is called once per frame

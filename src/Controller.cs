@@ -29,10 +29,13 @@ public class Controller : MonoBehaviour
 
 	bool playAgain;
 
+	Vector3 startPosition;
+
 	public virtual void Start ()
 	{
 		StartCoroutine( PlaySound() );
 
+		startPosition = this.gameObject.transform.position;
 		peiceScaleStart = glowAffect.transform.localScale.x;
 		((SpriteRenderer)(SpriteRenderer)glowAffect.GetComponent(typeof(SpriteRenderer))).enabled = true;
 
@@ -132,9 +135,9 @@ public class Controller : MonoBehaviour
 	public virtual void OnDeath()
 	{
 		Debug.Log ("died");
-		// Needs a checkpoint to have been reached first, because checkPointObject is only set when
-		// the player enters one.
-		this.gameObject.transform.position = Checkpoint.checkPointObject.transform.position;
+		// checkPointObject is only set when the player enters a checkpoint; until then the player
+		// respawns where the level started.
+		this.gameObject.transform.position = Checkpoint.checkPointObject != null ? Checkpoint.checkPointObject.transform.position : startPosition;
 		// Clears any fall or trampoline speed so the player does not keep moving after respawning.
 		this.gameObject.rigidbody2D.velocity = Vector2.zero;
 		deathSound.Play ();

@@ -10,7 +10,6 @@ public class JobTests
 
 	public JobTests()
 	{
-		Checkpoint.checkPoint = 0;
 		Engine.SetUp = Scene.SetUp;
 		Engine.Load(1);
 		Engine.Frame();
@@ -85,6 +84,10 @@ public class JobTests
 		MoveTo(0);
 		Assert.Equal(2, Checkpoint.checkPoint);
 		Assert.Equal(8, Checkpoint.checkPointObject.transform.position.x);
+		Engine.Load(1);
+		Play(1);
+		Assert.Equal(1, Checkpoint.checkPoint);
+		Assert.Equal(0, Checkpoint.checkPointObject.transform.position.x);
 	}
 
 	[Fact]
@@ -104,6 +107,14 @@ public class JobTests
 		}
 		MoveTo(5);
 		Assert.Equal(5, at.x);
+		// Before any checkpoint is reached, the player respawns where the level started.
+		Engine.Load(1);
+		Scene.player.transform.position = new Vector3(-2, 1, 0);
+		Play(1);
+		Scene.player.rigidbody2D.velocity = new Vector2(1, 3);
+		MoveTo(-2.5f);
+		Play(1, KeyCode.X);
+		Assert.Equal((-2f, 0f), (at.x, vy));
 	}
 
 	[Fact]
