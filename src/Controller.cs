@@ -37,7 +37,7 @@ public class Controller : MonoBehaviour
 
 		startPosition = this.gameObject.transform.position;
 		peiceScaleStart = glowAffect.transform.localScale.x;
-		((SpriteRenderer)(SpriteRenderer)glowAffect.GetComponent(typeof(SpriteRenderer))).enabled = true;
+		((SpriteRenderer)glowAffect.GetComponent(typeof(SpriteRenderer))).enabled = true;
 
 	}
 
@@ -61,7 +61,7 @@ public class Controller : MonoBehaviour
 			if (onFloor || onPlatform)
 			{
 				this.gameObject.rigidbody2D.velocity = new Vector2 (this.gameObject.rigidbody2D.velocity.x, this.gameObject.rigidbody2D.velocity.y + jumpPower);
-				StartCoroutine(((Anim)(Anim)this.gameObject.GetComponent(typeof(Anim))).Animate());
+				StartCoroutine(((Anim)this.gameObject.GetComponent(typeof(Anim))).Animate());
 			}
 		}
 

@@ -18,6 +18,6 @@ public class Enemy : MonoBehaviour
 		// This needs the player object to carry a Controller, because OnDeath is called on it
 		// directly.
 		if (collision.gameObject.tag == "Player")
-			((Controller)(Controller)collision.gameObject.GetComponent(typeof(Controller))).OnDeath ();
+			((Controller)collision.gameObject.GetComponent(typeof(Controller))).OnDeath ();
 	}
 }

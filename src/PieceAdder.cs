@@ -24,10 +24,10 @@ public class PieceAdder : MonoBehaviour
 		if (collision.gameObject.tag == "Player")
 		{
 			//make it so you cant collect the now invisible peice
-			((Collider2D)((Collider2D)this.GetComponent(typeof(Collider2D)))).enabled = false;
+			((Collider2D)this.GetComponent(typeof(Collider2D))).enabled = false;
 
 			//make the sprite invisible
-			((SpriteRenderer)(SpriteRenderer)this.GetComponent(typeof(SpriteRenderer))).enabled = false;
+			((SpriteRenderer)this.GetComponent(typeof(SpriteRenderer))).enabled = false;
 
 			//fade the background into silence
 			//updates the player information
@@ -40,13 +40,13 @@ public class PieceAdder : MonoBehaviour
 	{
 		//set the music to the next song if this is set to
 		if (changeMusic)
-			((Controller)(Controller)obj.GetComponent(typeof(Controller))).currentSound = ((Controller)(Controller)obj.GetComponent(typeof(Controller))).currentSound + 1;
+			((Controller)obj.GetComponent(typeof(Controller))).currentSound = ((Controller)obj.GetComponent(typeof(Controller))).currentSound + 1;
 
 		//fade out the music
-		((Controller)(Controller)obj.GetComponent(typeof(Controller))).soundFader = 0;
+		((Controller)obj.GetComponent(typeof(Controller))).soundFader = 0;
 
 		//visualize the story in a cool font (hopefully)
-		((Renderer)text).enabled = true;
+		text.enabled = true;
 
 		//play the audio file
 		sound.Play();
@@ -56,12 +56,12 @@ public class PieceAdder : MonoBehaviour
 			yield return null;
 
 		//add 1 to the players piece count
-		((Controller)(Controller)obj.GetComponent(typeof(Controller))).pieces = ((Controller)(Controller)obj.GetComponent(typeof(Controller))).pieces+1;
+		((Controller)obj.GetComponent(typeof(Controller))).pieces = ((Controller)obj.GetComponent(typeof(Controller))).pieces+1;
 
 		//start the background music again
-		((Controller)(Controller)obj.GetComponent(typeof(Controller))).soundFader = 1;
+		((Controller)obj.GetComponent(typeof(Controller))).soundFader = 1;
 
 		//get rid of the text
-		((Renderer)text).enabled = false;
+		text.enabled = false;
 	}
 }

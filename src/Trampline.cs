@@ -22,7 +22,7 @@ public class Trampline : MonoBehaviour
 			//shoot the player up by adding to their rigidboies velocity
 			collision.gameObject.rigidbody2D.velocity = new Vector2(collision.gameObject.rigidbody2D.velocity.x, collision.gameObject.rigidbody2D.velocity.y + bounciness);
 			// The animation runs on the trampoline itself, so it needs an Anim component as well.
-			StartCoroutine(((Anim)(Anim)this.gameObject.GetComponent(typeof(Anim))).Animate());
+			StartCoroutine(((Anim)this.gameObject.GetComponent(typeof(Anim))).Animate());
 		}
 	}
 }

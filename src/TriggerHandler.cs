@@ -22,14 +22,14 @@ public class TriggerHandler : MonoBehaviour
 	public virtual void  OnTriggerEnter2D ( Collider2D collide )
 	{
 		if (collide.gameObject.tag == "Player")
-			((Collider2D)((Collider2D)this.transform.parent.gameObject.collider2D)).enabled = true;
+			this.transform.parent.gameObject.collider2D.enabled = true;
 	}
 
 	//still in distance
 	public virtual void  OnTriggerStay2D ( Collider2D collide )
 	{
 		if (collide.gameObject.tag == "Player")
-			((Collider2D)((Collider2D)this.transform.parent.gameObject.collider2D)).enabled = true;
+			this.transform.parent.gameObject.collider2D.enabled = true;
 	}
 
 	//turn on and off based on if the player is near or not
@@ -38,6 +38,6 @@ public class TriggerHandler : MonoBehaviour
 		// Once the player leaves the trigger, the parent's collider stays off until the player
 		// comes back into range.
 		if (collide.gameObject.tag == "Player")
-			((Collider2D)((Collider2D)this.transform.parent.gameObject.collider2D)).enabled = false;
+			this.transform.parent.gameObject.collider2D.enabled = false;
 	}
 }
